@@ -35,9 +35,7 @@ namespace CustomControlsLib
 			// Input that parseFloat cannot read is left untouched.
 			javascriptMethod.Append("    if (!isNaN( parseFloat(inputtedNumber))) ");
 			javascriptMethod.Append("    { ");
-			// Number() is stricter than parseFloat, so input like "12abc" passes the check above
-			// but becomes NaN here and is written back as "NaN".
-			javascriptMethod.Append("     inputtedNumber = Number(inputtedNumber);   ");
+			javascriptMethod.Append("     inputtedNumber = parseFloat(inputtedNumber);   ");
 			// Values strictly between -1 and 1, except 0, count as fractions and are scaled to
 			// percent, so 0.256 becomes 25.60; 1 and above only get two decimals, so 5 becomes
 			// 5.00.

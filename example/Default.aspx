@@ -9,6 +9,7 @@
         <p>Required: <ccl:RequiredTextBox ID="Name" runat="server" /></p>
         <p>Percent: <ccl:TextBoxFixPercent ID="Percent" runat="server" /></p>
         <asp:Button ID="Send" runat="server" Text="Send" />
+        <p>Sent: <%: Name.Text %></p>
     </form>
 </body>
 </html>

@@ -98,8 +98,11 @@ namespace CustomControlsLib.Tests
                     { "Percent", "" },
                     { "Send", "Send" },
                 };
-                string validator = Regex.Match(this.page.Request(form), "<span id=\"Name_Name_Validator\"[^>]*>\\*</span>").Value;
+                string posted = this.page.Request(form);
+                string validator = Regex.Match(posted, "<span id=\"Name_Name_Validator\"[^>]*>\\*</span>").Value;
                 Assert.Equal(value == "", validator.Contains("color:Red;") && !validator.Contains("display:none"));
+                // The page reads back what was typed through RequiredTextBox.Text.
+                Assert.Contains("<p>Sent: " + value + "</p>", posted);
             }
         }
 

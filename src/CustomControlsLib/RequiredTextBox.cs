@@ -22,12 +22,17 @@ namespace CustomControlsLib
         {
             get
             {
-                return this.text;
+                // Once the children are built, the child text box holds the text, posted input included.
+                return this.ChildControlsCreated ? ((TextBox)this.Controls[0]).Text : this.text;
             }
 
             set
             {
                 this.text = value;
+                if (this.ChildControlsCreated)
+                {
+                    ((TextBox)this.Controls[0]).Text = value;
+                }
             }
 
         }
@@ -107,11 +112,10 @@ namespace CustomControlsLib
         protected override void CreateChildControls()
         {
             TextBox textBox = new System.Web.UI.WebControls.TextBox();
-            // The child ID is prefixed with UniqueID so several RequiredTextBox instances on one
-            // page never give their text boxes the same ID.
-            textBox.ID = this.UniqueID + "_TextBox";
-            // Text is only copied in when the children are built; later changes to Text are not
-            // pushed to an existing child.
+            // The child ID is prefixed with ID, not UniqueID: inside another naming container the
+            // UniqueID holds '$', which FindControl and ControlToValidate read as a path.
+            textBox.ID = this.ID + "_TextBox";
+            // Text is copied in when the children are built; later changes to Text go to the child.
             textBox.Text = this.Text;
 
             RequiredFieldValidator validator = new RequiredFieldValidator();
@@ -121,7 +125,7 @@ namespace CustomControlsLib
             validator.ErrorMessage = this.ErrorMessage;
             validator.Text = this.ValidatorText;
             validator.ForeColor = this.ValidatorColor;
-            validator.ID = this.UniqueID + "_Validator";
+            validator.ID = this.ID + "_Validator";
             // Dynamic display takes no page space until the validator fires, so the layout does
             // not keep a gap after the text box.
             validator.Display = System.Web.UI.WebControls.ValidatorDisplay.Dynamic;

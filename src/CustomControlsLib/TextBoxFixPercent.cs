@@ -27,6 +27,7 @@ namespace CustomControlsLib
 		/// <param name="e"></param>
 		protected override void OnPreRender(System.EventArgs e)
 		{
+			base.OnPreRender(e);
 			StringBuilder javascriptMethod = new StringBuilder();
 			javascriptMethod.Append(" <script language='Javascript'> ");
 			javascriptMethod.Append("   function AdjustPercentages(sourceTextBox) ");
